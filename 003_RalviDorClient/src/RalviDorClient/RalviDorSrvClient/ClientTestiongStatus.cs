@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+
+namespace RalviDorClient.RalviDorSrvClient
+{
+    [DataContract]
+    public enum ClientTestiongStatus
+    {
+        [EnumMember]None,
+        [EnumMember]WaitItIsYou,
+        [EnumMember]ViewInfo,
+        [EnumMember]ProcessingTicket,
+        [EnumMember]Success,
+        [EnumMember]Fail,
+        [EnumMember]ProcessingTicketBonus,
+        [EnumMember]ViewErrors,
+        [EnumMember]ReadTheoryArticles,
+        [EnumMember]WithoutMark
+    }
+}
