@@ -138,7 +138,7 @@ namespace RalviDorClient
 
                     // If the server refuses the status, the method returns before the timer is
                     // enabled. The tiles are filled, but the countdown never runs.
-                    if (!SrvClient.SetClientStatus(ClientTestiongStatus.WorkingOnTicket))
+                    if (!SrvClient.SetClientStatus(ClientTestiongStatus.ProcessingTicket))
                         return;
 
 
@@ -157,12 +157,12 @@ namespace RalviDorClient
                     MainViewModel.Current.QuestionCount = SrvClient.TicketBonus.Questions.Count(q => LessonUtility.BonusBlocks.Contains(q.BlockNum));
 
                     // The active bonus blocks go to the server before the status changes to
-                    // WorkingOnTicketBonus. If that send fails, the status is not changed and the
+                    // ProcessingTicketBonus. If that send fails, the status is not changed and the
                     // timer stays off.
                     if (!SrvClient.SendActiveBlocks())
                         return;
 
-                    if (!SrvClient.SetClientStatus(ClientTestiongStatus.WorkingOnTicketBonus))
+                    if (!SrvClient.SetClientStatus(ClientTestiongStatus.ProcessingTicketBonus))
                         return;
 
 
@@ -268,7 +268,7 @@ namespace RalviDorClient
             if (LessonUtility.IsEnd())
             {
                 Abort();
-                MainWindow.Current.ExecuteResult(LessonUtility.IsCurrect() ? ResultPageType.LessonDelivered : ResultPageType.LessonUnDelivered);
+                MainWindow.Current.ExecuteResult(LessonUtility.IsCurrect() ? ResultPageType.AnswersCorrect : ResultPageType.AnswerErrors);
             }
             else if (!LessonUtility.CanNext()) // Если оставшиеся вопросы с ошибками из материалов нельзя исправить...
             {
@@ -278,7 +278,7 @@ namespace RalviDorClient
             else if (TimeOut == TimeSpan.Zero)
             {
                 Abort();
-                MainWindow.Current.ExecuteResult(LessonUtility.IsCurrect() ? ResultPageType.LessonDelivered : ResultPageType.TimeOut);
+                MainWindow.Current.ExecuteResult(LessonUtility.IsCurrect() ? ResultPageType.AnswersCorrect : ResultPageType.TimeOut);
             }
         }
 

@@ -123,7 +123,7 @@ namespace RalviDorClient
                 {
                     // Under this procedure every error records its block, so when errorcount is 2
                     // both indexes below exist.
-                    if (SrvClient.ClientInfo.TestProcedure == e_test_procedures.BonusForMajorErrof)
+                    if (SrvClient.ClientInfo.TestProcedure == e_test_procedures.p_new)
                     {
                         wrongBlocks.Add(item.BlockNum);
                     }
@@ -138,7 +138,7 @@ namespace RalviDorClient
                 return errorcount == 0;
             }
 
-            if (SrvClient.ClientInfo.TestProcedure == e_test_procedures.BonusForMajorErrof)
+            if (SrvClient.ClientInfo.TestProcedure == e_test_procedures.p_new)
             {
                 if (errorcount < 2)
                 {
@@ -192,7 +192,7 @@ namespace RalviDorClient
                 return errorcount == 0;
             }
 
-            if (SrvClient.ClientInfo.TestProcedure == e_test_procedures.BonusForMajorErrof)
+            if (SrvClient.ClientInfo.TestProcedure == e_test_procedures.p_new)
             {
                 return errorcount == 0;
             }
@@ -213,7 +213,7 @@ namespace RalviDorClient
             var result = false;
             if (SrvClient.Ticket != null && SrvClient.Ticket.Questions != null)
             {
-                if (SrvClient.ClientInfo.TestProcedure == e_test_procedures.BonusForMajorErrof)
+                if (SrvClient.ClientInfo.TestProcedure == e_test_procedures.p_new)
                 {
                     var errorcount = SrvClient.Ticket.Questions.Where(e => !e.IsAnswersCurrected).Count();
                     var bonusBlock = SrvClient.Ticket.Questions.Where(e => !e.IsAnswersCurrected).Select(e => e.BlockNum).Distinct();
@@ -247,7 +247,7 @@ namespace RalviDorClient
         public static void ValidateTryAgain()
         {
             if (SrvClient.Ticket != null && SrvClient.TicketBonus != null
-                && SrvClient.ClientInfo.TestProcedure == e_test_procedures.BonusForMajorErrof)
+                && SrvClient.ClientInfo.TestProcedure == e_test_procedures.p_new)
             {
                 if (SrvClient.TicketBonus.Questions.Count(q => q.IsUserCommited) == 0 && !tryAgain)
                 {

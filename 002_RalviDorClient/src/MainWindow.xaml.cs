@@ -9,6 +9,7 @@ using System.Windows.Resources;
 using System.Windows.Markup;
 using System.Web;
 using Forward.Toolkit.WPF;
+using Application = System.Windows.Application;
 using RalviDorClient.Settings;
 
 namespace RalviDorClient
@@ -139,10 +140,10 @@ namespace RalviDorClient
                     if (LessonPage.Current != null) LessonPage.Current.Abort();
 
                     // The status is only reported while the connection is open. If the server
-                    // refuses IDLE, the default page is not shown and the previous page stays in
+                    // refuses None, the default page is not shown and the previous page stays in
                     // the frame.
                     if (SrvClient.IsOpen)
-                    if (!SrvClient.SetClientStatus(ClientTestiongStatus.IDLE))
+                    if (!SrvClient.SetClientStatus(ClientTestiongStatus.None))
                             return;
 
                     DefaultPage page = new DefaultPage();
@@ -168,9 +169,9 @@ namespace RalviDorClient
                     tbInfo.Text = Settings.Language.Instance.Get("MainWindow.AcceptPersonalInfo", "Подтвердите правильность Ваших персональных данных, нажав кнопку «Подтвердить данные». Если данные не верны, нажмите кнопку «Отмена».");
                     ItIsYou page = new ItIsYou(clientInfo);
                     this.mainFrame.Navigate(page);
-                    // The CHECKIN status is sent after the confirmation page has been navigated
+                    // The WaitItIsYou status is sent after the confirmation page has been navigated
                     // to. Its result is ignored.
-                    SrvClient.SetClientStatus(ClientTestiongStatus.CHECKIN);
+                    SrvClient.SetClientStatus(ClientTestiongStatus.WaitItIsYou);
 
                 }));
             }
@@ -192,9 +193,9 @@ namespace RalviDorClient
 
                     UpdateInfo();
                     // The status is reported before the instruction page is shown. If the server
-                    // refuses LESSONPAGEREAD, the InfoPage is not opened, although the header has
+                    // refuses ViewInfo, the InfoPage is not opened, although the header has
                     // already been filled in.
-                    if (!SrvClient.SetClientStatus(ClientTestiongStatus.LESSONPAGEREAD))
+                    if (!SrvClient.SetClientStatus(ClientTestiongStatus.ViewInfo))
                         return;
 
                     // When executeInfo is false, only the header and status are updated and the
@@ -318,12 +319,12 @@ namespace RalviDorClient
                     {
                         if (isCorrect)
                         {
-                            SrvClient.SetClientStatus(ClientTestiongStatus.TESTPASSED);
+                            SrvClient.SetClientStatus(ClientTestiongStatus.Success);
                         }
                         else
                         {
                             if (!isCorrect)
-                                SrvClient.SetClientStatus(ClientTestiongStatus.TESTFAILED);
+                                SrvClient.SetClientStatus(ClientTestiongStatus.Fail);
                         }
                     }));
                 }
@@ -346,13 +347,14 @@ namespace RalviDorClient
             this.tbCategoryName.Text = SrvClient.ClientInfo.CategoryName;
             // For the four DOPOG procedures the vehicle category row is hidden. ClearInfo shows it
             // again, so a later exam of another kind still displays it.
-            if (SrvClient.ClientInfo.TestProcedure == e_test_procedures.DOPOG || SrvClient.ClientInfo.TestProcedure == e_test_procedures.DOPOG_CI || SrvClient.ClientInfo.TestProcedure == e_test_procedures.DOPOG_CLASS_1 || SrvClient.ClientInfo.TestProcedure == e_test_procedures.DOPOG_CLASS_7)
+            if (SrvClient.ClientInfo.TestProcedure == e_test_procedures.p_dopog || SrvClient.ClientInfo.TestProcedure == e_test_procedures.p_dopog_cistern || SrvClient.ClientInfo.TestProcedure == e_test_procedures.p_dopog_class1 || SrvClient.ClientInfo.TestProcedure == e_test_procedures.p_dopog_class7)
             {
                 txCategoryTS.Visibility = tbCategoryName.Visibility = System.Windows.Visibility.Collapsed;
             }
 
 
             MainViewModel.Current.LessonItemName = SrvClient.ClientInfo.LessonItemName;
+            MainViewModel.Current.NewLessonItemButtonVisibility = SrvClient.ClientInfo.IsCanNewTicket ? Visibility.Visible : Visibility.Collapsed;
             // Only Minutes and Seconds are shown, so hours are dropped. A TimeOut of 1:05:30 shows
             // as "05:30". Each part is padded to two digits, so 3 min 7 s shows as "03:07".
             this.tbTimeOut.Text = string.Format("{0}:{1}",

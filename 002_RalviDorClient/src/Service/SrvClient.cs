@@ -407,7 +407,7 @@ public class SrvClient : IRalviDorServiceCallback
         // ClientInfo must be set when this runs, which happens through ItIsYou; if it is null,
         // this line throws. The bonus ticket is only requested for the procedure that includes
         // one.
-        if (ClientInfo.TestProcedure == e_test_procedures.StandartWithBonusTicket)
+        if (ClientInfo.TestProcedure == e_test_procedures.p_new)
         {
 
             try

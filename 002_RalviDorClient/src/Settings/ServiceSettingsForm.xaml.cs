@@ -17,20 +17,20 @@ namespace RalviDorClient.Settings
             // Added before InitializeComponent so the XAML can resolve this resource while it
             // loads.
             this.Resources.Add("ServiceSettingsForm.ConnectionEstablished",
-                 Language.Instance.Get("ServiceSettingsForm.ConnectionEstablished", "Подключение установлено"));
+                 Settings.Language.Instance.Get("ServiceSettingsForm.ConnectionEstablished", "Подключение установлено"));
 
             InitializeComponent();
          
   
-            txNumber.Text = Language.Instance.Get("ServiceSettingsForm.Servername", "Имя или сетевой адрес сервера:");
-            txPort.Text = Language.Instance.Get("ServiceSettingsForm.Port", "Порт:");
-            txNumberplace.Text = Language.Instance.Get("ServiceSettingsForm.Numberplace", "Номер рабочего места:");
+            txNumber.Text = Settings.Language.Instance.Get("ServiceSettingsForm.Servername", "Имя или сетевой адрес сервера:");
+            txPort.Text = Settings.Language.Instance.Get("ServiceSettingsForm.Port", "Порт:");
+            txNumberplace.Text = Settings.Language.Instance.Get("ServiceSettingsForm.Numberplace", "Номер рабочего места:");
 
-            tbTestResult.Text = Language.Instance.Get("ServiceSettingsForm.TestResult", "Для проверки подключения нажмите на кнопку «Проверка подключения»");
-            btBtnTryConnect.Content = Language.Instance.Get("ServiceSettingsForm.Btn", "Проверка подключения");
-            txSetup.Text = Language.Instance.Get("ServiceSettingsForm.Setup", "Настройки клиента");
-            btOk.Content = Language.Instance.Get("ServiceSettingsForm.Ok", "Ok");
-            btCancel.Content = Language.Instance.Get("ServiceSettingsForm.Cancel", "Отмена");
+            tbTestResult.Text = Settings.Language.Instance.Get("ServiceSettingsForm.TestResult", "Для проверки подключения нажмите на кнопку «Проверка подключения»");
+            btBtnTryConnect.Content = Settings.Language.Instance.Get("ServiceSettingsForm.Btn", "Проверка подключения");
+            txSetup.Text = Settings.Language.Instance.Get("ServiceSettingsForm.Setup", "Настройки клиента");
+            btOk.Content = Settings.Language.Instance.Get("ServiceSettingsForm.Ok", "Ok");
+            btCancel.Content = Settings.Language.Instance.Get("ServiceSettingsForm.Cancel", "Отмена");
             // Labels are set after InitializeComponent because the named elements exist only from
             // then on.
             Title = MainWindow.MainWindowTitle;
@@ -43,7 +43,7 @@ namespace RalviDorClient.Settings
             if (string.IsNullOrWhiteSpace(tbServerName.Text))
                 {
                 MsgWindow.Show(this,
-                               Language.Instance.Get("ServiceSettingsForm.Number", 
+                               Settings.Language.Instance.Get("ServiceSettingsForm.Number", 
                                                      "Введите имя сервера."), string.Empty,
                                MsgWindowType.Informaton);
 
@@ -56,7 +56,7 @@ namespace RalviDorClient.Settings
             if (!int.TryParse(tbWorkPlaceNum.Text, out tmp) || int.Parse(tbWorkPlaceNum.Text) < 1)
                 {
                 MsgWindow.Show(this,
-                               string.Format(Language.Instance.Get("ServiceSettingsForm.OneTwo", "Номер рабочего места введен неверно. Введите значение от 1 до максимально допустимого для вашей лицензии.")),
+                               string.Format(Settings.Language.Instance.Get("ServiceSettingsForm.OneTwo", "Номер рабочего места введен неверно. Введите значение от 1 до максимально допустимого для вашей лицензии.")),
                                string.Empty, MsgWindowType.Informaton);
                 return false;
                 }
@@ -65,7 +65,7 @@ namespace RalviDorClient.Settings
             if (!int.TryParse(tbPort.Text, out tmp))
                 {
                 MsgWindow.Show(this,
-                               Language.Instance.Get("ServiceSettingsForm.WrongPort",
+                               Settings.Language.Instance.Get("ServiceSettingsForm.WrongPort",
                                                      "Номер порта введен неверно."),
                                string.Empty, MsgWindowType.Informaton);
                 return false;
@@ -104,7 +104,7 @@ namespace RalviDorClient.Settings
                 {
                 SrvClient.Open();
                 tbTestResult.Text =
-                    Language.Instance.Get("ServiceSettingsForm.Connected",
+                    Settings.Language.Instance.Get("ServiceSettingsForm.Connected",
                                           "Подключение установлено");
                 // The connection is closed again at once; it is opened only to prove the server
                 // can be reached.
@@ -119,7 +119,7 @@ namespace RalviDorClient.Settings
                 {
                 tbTestResult.Foreground = Brushes.Red;
                 tbTestResult.Text =
-                    Language.Instance.Get("ServiceSettingsForm.NoConnected",
+                    Settings.Language.Instance.Get("ServiceSettingsForm.NoConnected",
                                           "Подключение не установлено: ") + ex.Message;
                 }
             }

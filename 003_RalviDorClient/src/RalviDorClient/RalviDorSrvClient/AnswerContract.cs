@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace RalviDorClient.RalviDorSrvClient
+namespace SharedRalviDor
 {
     [DataContract]
     public class AnswerContract

@@ -1,7 +1,7 @@
 using System.Runtime.Serialization;
 using System;
 using System.Reflection;
-namespace RalviDorClient.RalviDorSrvClient
+namespace SharedRalviDor
 {
     [DataContract]
     public class ClientInfo

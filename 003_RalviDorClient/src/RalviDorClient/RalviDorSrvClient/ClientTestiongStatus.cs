@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace RalviDorClient.RalviDorSrvClient
+namespace SharedRalviDor
 {
     [DataContract]
     public enum ClientTestiongStatus

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System;
 
-namespace RalviDorClient.RalviDorSrvClient
+namespace SharedRalviDor
 {
     public enum LessonKind
     {

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Reflection;
 
-namespace RalviDorClient.RalviDorSrvClient
+namespace SharedRalviDor
 {
     [DataContract]
     public class QuestionContract : INotifyPropertyChanged, ILessonSubItemContract

@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace RalviDorClient.RalviDorSrvClient
+namespace SharedRalviDor
 {
     [DataContract]
     public enum ContentCategories

@@ -1,4 +1,4 @@
-namespace RalviDorClient.RalviDorSrvClient
+namespace SharedRalviDor
 {
     public enum e_test_procedures
     {
