@@ -89,6 +89,7 @@ namespace RalviDorClient
         {
             thisPage = this;
             InitializeComponent();
+            NextTicketButton.Content = Settings.Language.Instance.Get("LessonPage.NextTicket", "Следующий билет");
         }
 
         public static readonly DependencyProperty LoadQuestionTypeProperty = DependencyProperty.Register("LoadQuestionType", typeof(LoadQuestionType), typeof(LessonPage), new UIPropertyMetadata());

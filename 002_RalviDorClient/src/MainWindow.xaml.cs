@@ -338,10 +338,9 @@ namespace RalviDorClient
             this.tbInsperctorName.Text = SrvClient.ClientInfo.InspectorName;
             TestProcedure = SrvClient.ClientInfo.TestProcedure;
 
-            String[] StrMethodic = { "ПДД: Старая методика", "ПДД: Действующая методика", "ОГ: базовый курс", "ОГ: Cпец. курс по перевозке грузов в цистернах", "ОГ: Cпец. курс по перевозке грузов класса 1", "ОГ: Cпец. курс по перевозке грузов класса 7" };
-            // The fallback label is picked by the procedure's integer value, so the enum order
-            // must match this array. A value of 6 or more throws IndexOutOfRangeException here,
-            // even if the language file holds a string for that key.
+            String[] StrMethodic = { "ПДД: Старая методика", "ПДД: Действующая методика", "ОГ: базовый курс", "Машинист экскаватора", "Машинист крана", "ОГ: Cпец. курс по перевозке грузов в цистернах", "ОГ: Cпец. курс по перевозке грузов класса 1", "ОГ: Cпец. курс по перевозке грузов класса 7" };
+            // The fallback label is picked by the procedure's integer value, so this array
+            // follows the order of e_test_procedures, one label for each procedure.
             tbMetodik.Text = Settings.Language.Instance.Get("TestProcedure_" + SrvClient.ClientInfo.TestProcedure.ToString(), StrMethodic[(int)SrvClient.ClientInfo.TestProcedure]);
             this.tbStudentName.Text = SrvClient.ClientInfo.Name;
             this.tbCategoryName.Text = SrvClient.ClientInfo.CategoryName;

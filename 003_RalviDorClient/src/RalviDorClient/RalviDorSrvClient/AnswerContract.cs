@@ -1,11 +1,14 @@
 using System;
+using System.ComponentModel;
 using System.Runtime.Serialization;
 
 namespace SharedRalviDor
 {
     [DataContract]
-    public class AnswerContract
+    public class AnswerContract : INotifyPropertyChanged
     {
+        private Boolean isUserSelected;
+
         [DataMember]
         public int Num { get; set; }
 
@@ -16,9 +19,20 @@ namespace SharedRalviDor
         public Boolean IsCurrect { get; set; }
 
         [DataMember]
-        public Boolean IsUserSelected { get; set; }
+        public Boolean IsUserSelected
+        {
+            get { return isUserSelected; }
+            set
+            {
+                isUserSelected = value;
+                if (PropertyChanged != null)
+                    PropertyChanged(this, new PropertyChangedEventArgs("IsUserSelected"));
+            }
+        }
 
         [DataMember]
         public Guid QuestionID { get; set; }
+
+        public event PropertyChangedEventHandler PropertyChanged;
     }
 }
