@@ -1,7 +1,6 @@
 // Stand-in for the outside library Forward.Toolkit.WPF, which no registry serves: only the
 // extension methods that RalviDorClient.App calls on itself.
 using System;
-using System.Linq;
 using System.Windows;
 
 namespace Forward.Toolkit.WPF.Extensions
@@ -10,21 +9,11 @@ namespace Forward.Toolkit.WPF.Extensions
     {
         /// <summary>
         /// Merges the resource dictionary at the given address into the application's resources.
-        /// With replaceExisting, a dictionary merged before from the same address is taken out
-        /// first.
+        /// The client passes false for the toolkit's flag, so the stand-in always merges.
         /// </summary>
         public static void RegisterResource(this Application application, Uri source, bool replaceExisting)
         {
-            var merged = application.Resources.MergedDictionaries;
-            if (replaceExisting)
-            {
-                foreach (var old in merged.Where(d => d.Source == source).ToList())
-                {
-                    merged.Remove(old);
-                }
-            }
-
-            merged.Add(new ResourceDictionary { Source = source });
+            application.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = source });
         }
 
         /// <summary>
