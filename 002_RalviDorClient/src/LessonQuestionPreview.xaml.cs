@@ -192,10 +192,11 @@ namespace RalviDorClient
             var answerC = (sender as RadioButton).DataContext as AnswerContract;
             if (answerC == null)
                 return;
-            // The RadioButton routes both Click and Checked here. A click on an already selected
-            // answer confirms it, while Checked clears every other answer so only one stays
-            // selected.
-            if (e.RoutedEvent.Name == "Click")
+            // The RadioButton routes both PreviewMouseLeftButtonDown and Checked here. The mouse
+            // press comes before the click checks the answer, so a press on an answer that was
+            // already selected confirms it. Checked, raised when a click selects a new answer,
+            // clears every other answer so only one stays selected.
+            if (e.RoutedEvent.Name == "PreviewMouseLeftButtonDown")
             {
                 if (answerC.IsUserSelected)
                 {
