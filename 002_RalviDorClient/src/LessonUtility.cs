@@ -231,9 +231,8 @@ namespace RalviDorClient
                 else
                 {
                     var errorcount = SrvClient.Ticket.Questions.Where(e => !e.IsAnswersCurrected).Count();
-                    // When ErrorCount is null, the lifted comparison is false, so the lesson is
-                    // not delivered.
-                    result = errorcount <= SrvClient.ClientInfo.ErrorCount;
+                    // A null ErrorCount means there is no limit on errors, as in CanNext.
+                    result = SrvClient.ClientInfo.ErrorCount == null || errorcount <= SrvClient.ClientInfo.ErrorCount;
                 }
             }
 

@@ -26,6 +26,7 @@ namespace RalviDorClient
             var msgWnd = new MsgWindow();
 
             msgWnd.Owner = Owner == null ? App.Current.MainWindow : Owner;
+            msgWnd.Title = Title;
             msgWnd.tbText.Text = Msg;
             switch (MsgType)
             {
@@ -54,6 +55,7 @@ namespace RalviDorClient
                 msgWnd.Owner = App.Current.MainWindow;
             }
 
+            msgWnd.Title = Title;
             msgWnd.tbText.Text = Msg;
             switch (MsgType)
             {

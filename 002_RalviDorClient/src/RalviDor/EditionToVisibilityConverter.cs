@@ -88,7 +88,10 @@ namespace RalviDor
                     throw new Exception("IsEditionToVisibilityConverter: Can''t determine is parameter inverted or not");
                 }
             }
-            // Null when neither part names an edition.
+            else
+            {
+                throw new ArgumentException("IsEditionToVisibilityConverter: neither part of the parameter names an edition: " + strToParse);
+            }
             return returnTuple;            
         }
 

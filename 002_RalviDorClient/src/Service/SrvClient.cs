@@ -471,8 +471,8 @@ public class SrvClient : IRalviDorServiceCallback
     }   
     
     /// <summary>
-    /// Only an open channel is closed gracefully; a faulted or never-opened proxy is just left for
-    /// Connect to replace.
+    /// Only an open channel is closed gracefully; a faulted or never-opened proxy is aborted, so
+    /// its channel is released before Connect replaces it.
     /// </summary>
     internal static void Close()
     {
@@ -481,6 +481,8 @@ public class SrvClient : IRalviDorServiceCallback
             ServiceSettings.LoggerWrite("Закрытие клиента client.Close()");
             MeasureServerCall("Close", client.Close);
         }
+        else
+            client.Abort();
     }
     /// <summary>
     /// Send the stored ClientInfo back as the student's confirmation. Without a connection nothing
