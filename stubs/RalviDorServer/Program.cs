@@ -24,9 +24,9 @@ namespace RalviDorServer
             var bank = new QuestionBank(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "questions.txt"));
             var service = new ExamService(bank, workplaceCount);
 
-            // SrvParams.SrvBinding's counterpart: no security, large quotas, sessions that wait
+            // SrvParams.SrvBinding's counterpart: Windows transport security, large quotas, sessions that wait
             // for the examiner as long as it takes.
-            var binding = new NetTcpBinding(SecurityMode.None)
+            var binding = new NetTcpBinding(SecurityMode.Transport)
             {
                 MaxReceivedMessageSize = int.MaxValue,
                 MaxBufferSize = int.MaxValue,

@@ -19,7 +19,7 @@ namespace SharedRalviDor
                 binding.MaxBufferPoolSize = 2147483647;
                 binding.MaxBufferSize = Int32.MaxValue;
                 binding.MaxReceivedMessageSize = 2147483647;
-                binding.Security.Mode = SecurityMode.None;
+                binding.Security.Mode = SecurityMode.Transport;
 
                 binding.ReceiveTimeout = TimeSpan.MaxValue;
                 binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
